@@ -7,12 +7,11 @@ using System.Runtime.InteropServices;
 namespace InDesign
 {
     /// <summary>
-    /// Embedded interop type: [TypeIdentifier] with the GUID lets the runtime treat this as
-    /// equivalent to the same interface from the application's type library, so the GUID must match
-    /// exactly or the cast fails at run time.
+    /// Interface from the application's type library, declared here rather than embedded, so that
+    /// callers and other assemblies can share it; the GUID must match the application's exactly or
+    /// the cast of a COM object fails at run time.
     /// </summary>
     [ComImport]
-    [TypeIdentifier]
     [Guid("EE964073-06C6-11D2-AAC9-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface MarginPreference
@@ -94,7 +93,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("F50AB9D8-9C61-499E-9EAB-66FA113EF7D4")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface MetadataPreference
@@ -145,7 +143,6 @@ namespace InDesign
     /// concrete item type.
     /// </summary>
     [ComImport]
-    [TypeIdentifier]
     [Guid("CF550CEA-6B35-47B3-9149-5819BF3E7F35")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Objects : IEnumerable
@@ -171,7 +168,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("496F0BE0-7834-11D2-AAF0-00C04FA37726")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface PDFExportPreference
@@ -199,7 +195,6 @@ namespace InDesign
     /// preset yields its name.
     /// </summary>
     [ComImport]
-    [TypeIdentifier]
     [Guid("A3736549-4F5C-11D2-AB07-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Name")]
@@ -220,7 +215,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("A373654A-4F5C-11D2-AB07-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface PDFExportPresets : IEnumerable
@@ -251,7 +245,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("A373654B-4F5C-11D2-AB07-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface PDFPlacePreference
@@ -284,7 +277,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("49173ED6-8B86-11D1-8065-0060B03C02E4")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Name")]
@@ -352,7 +344,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("49173ED7-8B86-11D1-8065-0060B03C02E4")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Pages : IEnumerable
@@ -396,7 +387,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("7761757A-D3DE-11D1-AAA6-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Name")]
@@ -460,7 +450,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("7761757B-D3DE-11D1-AAA6-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Item")]
@@ -477,7 +466,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("EE96406F-06C6-11D2-AAC9-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Name")]
@@ -544,7 +532,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("EE964070-06C6-11D2-AAC9-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Item")]
@@ -561,7 +548,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("2407F2DA-4E36-11D1-8047-0060B03C02E4")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Name")]
@@ -580,7 +566,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("2407F2DB-4E36-11D1-8047-0060B03C02E4")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [DefaultMember("Item")]
@@ -593,7 +578,6 @@ namespace InDesign
     }
 
     [ComImport]
-    [TypeIdentifier]
     [Guid("EE964077-06C6-11D2-AAC9-00C04FA349C7")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface ViewPreference

@@ -4,7 +4,7 @@ namespace PdfNormalizer.Client
     using System.Collections.Generic;
     using System.IO;
     using System.Reflection;
-    using DAJ_Library.Client;
+    using IXVEZO_Library.Client;
     using InDesign;
     using PdfNormalizer;
 
@@ -38,14 +38,14 @@ namespace PdfNormalizer.Client
                 {
                     // A name lookup that fails throws instead of returning null, so that case is
                     // only logged and the first preset is tried next.
-                    try { pdfPreset = pdfExportPressets[pdfPressetName]; }
+                    try { pdfPreset = (PDFExportPreset)pdfExportPressets[pdfPressetName]; }
                     catch { Log.Info(String.Format("Preset {0} not found", pdfPressetName)); }
                 }
                 if (pdfPreset == null)
                 {
                     // If the collection is empty or the named preset is missing, the first
                     // available preset is used. The export fails only when none can be taken.
-                    try { pdfPreset = pdfExportPressets.FirstItem(); }
+                    try { pdfPreset = (PDFExportPreset)pdfExportPressets.FirstItem(); }
                     catch (Exception ex)
                     {
                         Log.ErrorException("No preset found", ex);

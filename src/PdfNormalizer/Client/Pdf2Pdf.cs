@@ -80,6 +80,9 @@ namespace PdfNormalizer.Client
             //Flag object as not disposed
             _isDisposed = false;
 
+            //Retain the application the connector created
+            _application = CurrentApplication;
+
             //Set invariant culture globally
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 
@@ -124,7 +127,7 @@ namespace PdfNormalizer.Client
             // check on _isDisposed.
             Dispose(true);
             GC.Collect();
-            GC.WaitForFullGCComplete();
+            GC.WaitForPendingFinalizers();
         }
 
         /// <summary>
