@@ -128,132 +128,135 @@ namespace PdfNormalizer.Client
                 var format = exportPrefs.JPEGRenderingStyle;
 
                 // The application-wide JPEG preferences are overwritten here. They are put back
-                // from the values saved above once every page is exported.
-                exportPrefs.ExportingSpread = exportParameter.ExportSpread;
-                exportPrefs.JPEGExportRange = idExportRangeOrAllPages.idExportRange;
-                exportPrefs.ExportResolution = exportParameter.ExportResolution;
-                // The Export enums carry the application's own enum values, so these casts pass
-                // them through unchanged.
-                exportPrefs.JPEGQuality = (idJPEGOptionsQuality)exportParameter.ExportQuality;
-                exportPrefs.JpegColorSpace = (idJpegColorSpaceEnum)exportParameter.ExportColor;
-                exportPrefs.JPEGRenderingStyle = (idJPEGOptionsFormat)exportParameter.ExportFormat;
-
-                // Range mode exports only the listed page positions. Any other mode exports every
-                // page.
-                if (exportParameter.ExportRange == Export.ExportRanges.Range)
+                // from the values saved above in the finally block, even when an export throws.
+                try
                 {
-                    // An empty or null list defaults to the first page only.
-                    if (String.IsNullOrEmpty(exportParameter.PageIndexes))
-                        exportParameter.PageIndexes = "1";
+                    exportPrefs.ExportingSpread = exportParameter.ExportSpread;
+                    exportPrefs.JPEGExportRange = idExportRangeOrAllPages.idExportRange;
+                    exportPrefs.ExportResolution = exportParameter.ExportResolution;
+                    // The Export enums carry the application's own enum values, so these casts pass
+                    // them through unchanged.
+                    exportPrefs.JPEGQuality = (idJPEGOptionsQuality)exportParameter.ExportQuality;
+                    exportPrefs.JpegColorSpace = (idJpegColorSpaceEnum)exportParameter.ExportColor;
+                    exportPrefs.JPEGRenderingStyle = (idJPEGOptionsFormat)exportParameter.ExportFormat;
 
-
-                    var  pageIndexes = new HashSet<int>();
-                    // PageIndexes is a ';'-separated list of single numbers or "a-b" intervals.
-                    // For example, "1;3-5;9-7" gives {1,3,4,5,7,8,9}.
-                    var intervals = exportParameter.PageIndexes.Split(new[]{";"},StringSplitOptions.RemoveEmptyEntries);
-
-                    foreach (var intervale in intervals)
+                    // Range mode exports only the listed page positions. Any other mode exports every
+                    // page.
+                    if (exportParameter.ExportRange == Export.ExportRanges.Range)
                     {
-                        if (intervale.Contains("-"))
-                        {
-                            var lst = intervale.Split(new[]{"-"},StringSplitOptions.RemoveEmptyEntries);
-                            if(lst.Length > 1)
-                            {
-                                int start = 0;
-                                Int32.TryParse(lst[0], out start);
-                                int end = 0;
-                                // With more than one '-' (as in "2-3-6"), only the first and last
-                                // numbers are used, so this gives 2..6.
-                                Int32.TryParse(lst[lst.Length-1], out end);
+                        // An empty or null list defaults to the first page only.
+                        if (String.IsNullOrEmpty(exportParameter.PageIndexes))
+                            exportParameter.PageIndexes = "1";
 
-                                // A failed parse leaves 0, so an interval with an unreadable or
-                                // zero bound is dropped whole.
-                                if (start != 0 && end != 0)
-                                {
-                                    // Reversed intervals are accepted and walked downward. When
-                                    // start equals end, the else branch adds that single page.
-                                    if(start < end)
-                                        do
-                                        {
-                                            pageIndexes.Add(start);
-                                            start++;
-                                        } while (start <= end);
-                                    else
-                                        do
-                                        {
-                                            pageIndexes.Add(start);
-                                            start--;
-                                        } while (start >= end);
-                                }
-                            }
-                            else if(lst.Length == 1)
+
+                        var  pageIndexes = new HashSet<int>();
+                        // PageIndexes is a ';'-separated list of single numbers or "a-b" intervals.
+                        // For example, "1;3-5;9-7" gives {1,3,4,5,7,8,9}.
+                        var intervals = exportParameter.PageIndexes.Split(new[]{";"},StringSplitOptions.RemoveEmptyEntries);
+
+                        foreach (var intervale in intervals)
+                        {
+                            if (intervale.Contains("-"))
                             {
+                                var lst = intervale.Split(new[]{"-"},StringSplitOptions.RemoveEmptyEntries);
+                                if(lst.Length > 1)
+                                {
+                                    int start = 0;
+                                    Int32.TryParse(lst[0], out start);
+                                    int end = 0;
+                                    // With more than one '-' (as in "2-3-6"), only the first and last
+                                    // numbers are used, so this gives 2..6.
+                                    Int32.TryParse(lst[lst.Length-1], out end);
+
+                                    // A failed parse leaves 0, so an interval with an unreadable or
+                                    // zero bound is dropped whole.
+                                    if (start != 0 && end != 0)
+                                    {
+                                        // Reversed intervals are accepted and walked downward. When
+                                        // start equals end, the else branch adds that single page.
+                                        if(start < end)
+                                            do
+                                            {
+                                                pageIndexes.Add(start);
+                                                start++;
+                                            } while (start <= end);
+                                        else
+                                            do
+                                            {
+                                                pageIndexes.Add(start);
+                                                start--;
+                                            } while (start >= end);
+                                    }
+                                }
+                                else if(lst.Length == 1)
+                                {
+                                    int she = 0;
+                                    Int32.TryParse(lst[0], out she);
+                                    if (she != 0)
+                                        pageIndexes.Add(she);
+                                }
+                            
+                            }
+                            else
+                            {
+                                // Negative numbers parse and are kept, but they never match a position
+                                // in the loop below, so they export nothing.
                                 int she = 0;
-                                Int32.TryParse(lst[0], out she);
+                                Int32.TryParse(intervale, out she);
                                 if (she != 0)
                                     pageIndexes.Add(she);
                             }
-                            
                         }
-                        else
+
+                        var pages = document.Pages;
+                        // InDesign collections are 1-based, so i is both the COM index and the page
+                        // number matched against pageIndexes.
+                        for (int i = 1, l = pages.Count; i <= l; i++)
                         {
-                            // Negative numbers parse and are kept, but they never match a position
-                            // in the loop below, so they export nothing.
-                            int she = 0;
-                            Int32.TryParse(intervale, out she);
-                            if (she != 0)
-                                pageIndexes.Add(she);
+                            if (pageIndexes.Contains(i))
+                            {
+                                var page = pages[i] as Page;
+
+                                // The export's page string is built from the section prefix plus the
+                                // page name. The prefix is added only when the section does not
+                                // already include it in the name.
+                                string pageName = String.Format("{0}{1}", (!page.AppliedSection.IncludeSectionPrefix ? page.AppliedSection.SectionPrefix : ""), page.Name);
+                                exportPrefs.PageString = pageName;
+
+                                // The page number is appended to the file name only when more than one
+                                // page was requested. A single page keeps the plain name, and each
+                                // further page gets "_i" before the extension.
+                                var pDirName = Path.Combine(dirName, String.Format("{0}{1}{2}", name, pageIndexes.Count > 1 ? String.Format("_{0}", i) : String.Empty, exten));
+                                document.Export(idExportFormat.idJPG, pDirName, false, Missing.Value, Missing.Value, true);
+                            }
                         }
                     }
-
-                    var pages = document.Pages;
-                    // InDesign collections are 1-based, so i is both the COM index and the page
-                    // number matched against pageIndexes.
-                    for (int i = 1, l = pages.Count; i <= l; i++)
+                    else
                     {
-                        if (pageIndexes.Contains(i))
+                        var pages = document.Pages;
+                        for (int i = 1, l = pages.Count; i <= l; i++)
                         {
                             var page = pages[i] as Page;
 
-                            // The export's page string is built from the section prefix plus the
-                            // page name. The prefix is added only when the section does not
-                            // already include it in the name.
                             string pageName = String.Format("{0}{1}", (!page.AppliedSection.IncludeSectionPrefix ? page.AppliedSection.SectionPrefix : ""), page.Name);
                             exportPrefs.PageString = pageName;
 
-                            // The page number is appended to the file name only when more than one
-                            // page was requested. A single page keeps the plain name, and each
-                            // further page gets "_i" before the extension.
-                            var pDirName = Path.Combine(dirName, String.Format("{0}{1}{2}", name, pageIndexes.Count > 1 ? String.Format("_{0}", i) : String.Empty, exten));
+                            // Here the suffix depends on the document's page count, not on how many
+                            // pages are requested.
+                            var pDirName = Path.Combine(dirName, String.Format("{0}{1}{2}", name, l > 1 ? String.Format("_{0}", i) : String.Empty, exten));
                             document.Export(idExportFormat.idJPG, pDirName, false, Missing.Value, Missing.Value, true);
                         }
                     }
                 }
-                else
+                finally
                 {
-                    var pages = document.Pages;
-                    for (int i = 1, l = pages.Count; i <= l; i++)
-                    {
-                        var page = pages[i] as Page;
-
-                        string pageName = String.Format("{0}{1}", (!page.AppliedSection.IncludeSectionPrefix ? page.AppliedSection.SectionPrefix : ""), page.Name);
-                        exportPrefs.PageString = pageName;
-
-                        // Here the suffix depends on the document's page count, not on how many
-                        // pages are requested.
-                        var pDirName = Path.Combine(dirName, String.Format("{0}{1}{2}", name, l > 1 ? String.Format("_{0}", i) : String.Empty, exten));
-                        document.Export(idExportFormat.idJPG, pDirName, false, Missing.Value, Missing.Value, true);
-                    }
+                    exportPrefs.ExportingSpread = spread;
+                    exportPrefs.JPEGExportRange = range;
+                    exportPrefs.ExportResolution = resol;
+                    exportPrefs.JPEGQuality = quality;
+                    exportPrefs.JpegColorSpace = colorSpace;
+                    exportPrefs.JPEGRenderingStyle = format;
                 }
-
-                // This restore is skipped when an export throws, and the caught path returns
-                // without it.
-                exportPrefs.ExportingSpread = spread;
-                exportPrefs.JPEGExportRange = range;
-                exportPrefs.ExportResolution = resol;
-                exportPrefs.JPEGQuality = quality;
-                exportPrefs.JpegColorSpace = colorSpace;
-                exportPrefs.JPEGRenderingStyle = format;
                 Log.Trace("ExportToJpg - Export done");
             }
             catch (Exception ex) { Log.ErrorException(String.Format("Unable to export the jpg '{0}' with the preset '{1}'", jpgFullFileName, exportParameter.ToString()), ex); return false; }
