@@ -40,7 +40,7 @@ namespace PdfNormalizer.Client
                             case Boxes.CropBleed: importParameter.Box = Boxes.CropMedia; break;
                             default: importParameter.Box = Boxes.CropMedia; break;
                         }
-                        ((InDesign._Application)CurrentApplication).PDFPlacePreferences.PDFCrop = (InDesign.idPDFCrop)(ImportParameter.Box);
+                        CurrentApplication.PDFPlacePreferences.PDFCrop = (idPDFCrop)ImportParameter.Box;
 
                         try
                         {

@@ -163,12 +163,12 @@ namespace PdfNormalizer.Client
             if (saveOnQuit)
             {
                 Log.Trace("Close Application by saving");
-                ((_Application)CurrentApplication).Quit(idSaveOptions.idYes);
+                CurrentApplication.Quit(idSaveOptions.idYes);
             }
             else
             {
                 Log.Trace("Close Application without saving");
-                ((_Application)CurrentApplication).Quit(idSaveOptions.idNo);
+                CurrentApplication.Quit(idSaveOptions.idNo);
             }
         }
 
