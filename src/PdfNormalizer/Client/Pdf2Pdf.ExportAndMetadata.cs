@@ -154,11 +154,11 @@ namespace PdfNormalizer.Client
                         // For example, "1;3-5;9-7" gives {1,3,4,5,7,8,9}.
                         var intervals = exportParameter.PageIndexes.Split(new[]{";"},StringSplitOptions.RemoveEmptyEntries);
 
-                        foreach (var intervale in intervals)
+                        foreach (var interval in intervals)
                         {
-                            if (intervale.Contains("-"))
+                            if (interval.Contains("-"))
                             {
-                                var lst = intervale.Split(new[]{"-"},StringSplitOptions.RemoveEmptyEntries);
+                                var lst = interval.Split(new[]{"-"},StringSplitOptions.RemoveEmptyEntries);
                                 if(lst.Length > 1)
                                 {
                                     int start = 0;
@@ -190,10 +190,10 @@ namespace PdfNormalizer.Client
                                 }
                                 else if(lst.Length == 1)
                                 {
-                                    int she = 0;
-                                    Int32.TryParse(lst[0], out she);
-                                    if (she != 0)
-                                        pageIndexes.Add(she);
+                                    int pageNumber = 0;
+                                    Int32.TryParse(lst[0], out pageNumber);
+                                    if (pageNumber != 0)
+                                        pageIndexes.Add(pageNumber);
                                 }
                             
                             }
@@ -201,10 +201,10 @@ namespace PdfNormalizer.Client
                             {
                                 // Negative numbers parse and are kept, but they never match a position
                                 // in the loop below, so they export nothing.
-                                int she = 0;
-                                Int32.TryParse(intervale, out she);
-                                if (she != 0)
-                                    pageIndexes.Add(she);
+                                int pageNumber = 0;
+                                Int32.TryParse(interval, out pageNumber);
+                                if (pageNumber != 0)
+                                    pageIndexes.Add(pageNumber);
                             }
                         }
 
