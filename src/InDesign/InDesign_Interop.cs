@@ -4,8 +4,8 @@ namespace InDesign
 {
     // The rest of the application's types that this library calls, with only the members it calls.
     // The type library's GUIDs and dispatch ids are not available here, so these carry no
-    // [ComImport], [Guid] or [DispId]; none is invented. The three JPEG enums take the values of
-    // Pdf2Pdf.Export's enums; the other enums list only the members used.
+    // [ComImport], [Guid] or [DispId]; none is invented. The three JPEG enums hold the values that
+    // Pdf2Pdf.Export's enums pass on; the other enums list only the members used.
 
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _Application

@@ -338,23 +338,23 @@ namespace PdfNormalizer.Client
         {
             public enum ExportFormats
             {
-                Baseline = 0x6a706762,
-                Progressive = 0x6a706770
+                Baseline = idJPEGOptionsFormat.idBaseline,
+                Progressive = idJPEGOptionsFormat.idProgressive
             }
 
             public enum ExportQualities
             {
-                Low = 0x656e4c77,
-                Medium = 0x656e4d64,
-                High = 0x656e4869,
-                Maximum = 0x656e4d78
+                Low = idJPEGOptionsQuality.idLow,
+                Medium = idJPEGOptionsQuality.idMedium,
+                High = idJPEGOptionsQuality.idHigh,
+                Maximum = idJPEGOptionsQuality.idMaximum
             }
 
             public enum ExportColors
             {
-                CMYK = 0x434d594b,
-                Gray = 0x69477279,
-                RGB = 0x63524742
+                CMYK = idJpegColorSpaceEnum.idCMYK,
+                Gray = idJpegColorSpaceEnum.idGray,
+                RGB = idJpegColorSpaceEnum.idRGB
             }
 
             public enum ExportRanges
