@@ -199,8 +199,6 @@ namespace PdfNormalizer.Client
                             }
                             else
                             {
-                                // Negative numbers parse and are kept, but they never match a position
-                                // in the loop below, so they export nothing.
                                 int pageNumber = 0;
                                 Int32.TryParse(interval, out pageNumber);
                                 if (pageNumber != 0)

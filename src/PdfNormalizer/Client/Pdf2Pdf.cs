@@ -148,8 +148,6 @@ namespace PdfNormalizer.Client
                     UnloadApplication(false);
                 }
             }
-            // This is set after the guard, so a disposal that throws partway still ends up marked
-            // as disposed.
             _isDisposed = true;
 
         }     
